@@ -1,0 +1,45 @@
+ using UnityEngine;
+ 
+ [System.Serializable]
+ public class starting_chawal : MonoBehaviour {
+     private bool idr_udr;
+     // Use this for initialization
+     public virtual void Start () {
+     }
+
+    public virtual void Update () {
+         if (idr_udr) {
+             if (!(this.transform.position.z >= -2859)) {
+                 float depth = this.transform.position.z + (Time.deltaTime * 10);
+                 Vector3 position = this.transform.position;
+                 position.z = depth;
+                 this.transform.position = position;
+                 float yaw = this.transform.eulerAngles.y - (Time.deltaTime * 1);
+                 Vector3 angles = this.transform.eulerAngles;
+                 angles.y = yaw;
+                 this.transform.eulerAngles = angles;
+             }
+             else {
+                 idr_udr = false;
+             }
+         }
+         else {
+             if (!(this.transform.position.z <= -3059)) {
+                 float depth = this.transform.position.z - (Time.deltaTime * 10);
+                 Vector3 position = this.transform.position;
+                 position.z = depth;
+                 this.transform.position = position;
+                 float yaw = this.transform.eulerAngles.y + (Time.deltaTime * 1);
+                 Vector3 angles = this.transform.eulerAngles;
+                 angles.y = yaw;
+                 this.transform.eulerAngles = angles;
+             }
+             else {
+                 idr_udr = true;
+             }
+         }
+     }
+
+    public virtual void Main () {
+     }
+ }

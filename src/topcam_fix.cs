@@ -1,0 +1,20 @@
+ using UnityEngine;
+ 
+ [System.Serializable]
+ public class topcam_fix : MonoBehaviour {
+     public GameObject myc;
+     // Use this for initialization
+     public virtual void Start () {
+     }
+
+    public virtual void Update () {
+         this.transform.position = myc.transform.position;
+         float yaw = myc.transform.eulerAngles.y;
+         Vector3 angles = this.transform.eulerAngles;
+         angles.y = yaw;
+         this.transform.eulerAngles = angles;
+     }
+
+    public virtual void Main () {
+     }
+ }
