@@ -1,0 +1,23 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Plays a level as the example builds it, with the example's own commands.
+public abstract class Play {
+	protected static void Start(string level) {
+		Levels.Register();
+		Engine.Start(level);
+	}
+
+	protected static void Do(params string[] commands) {
+		foreach (var c in commands) Program.Run(c);
+	}
+
+	protected static int Logged(string text) => Engine.log.Count(l => l.Contains(text));
+
+	protected static bool Drawn(string draw) => Engine.draws.Contains(draw);
+
+	protected static GameObject Find(string name) => GameObject.Find(name);
+}
