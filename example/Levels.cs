@@ -11,6 +11,7 @@ public static class Levels {
 	public static void Register() {
 		Engine.levels.Clear();
 		Engine.levels.Add(("menu", Menu));
+		Engine.levels.Add(("4", Game));
 	}
 
 	static GameObject Obj(string name, Vector3 at, GameObject parent = null) {
@@ -63,4 +64,88 @@ public static class Levels {
 		Add<roro>(Obj(name + "_rotor", 0, 2, 0, go));
 		return Engine.Prefab(go);
 	}
+
+	static void Ground() => Add<Collider>(Obj("ground", 0, -0.5f, 0)).size = new Vector3(4000, 1, 4000);
+
+	static Rigidbody Body(GameObject go, bool gravity) {
+		var body = Add<Rigidbody>(go);
+		body.useGravity = gravity;
+		return body;
+	}
+
+	static Collider Box<T>(GameObject go, float x, float y, float z) where T : Collider, new() {
+		var box = Add<T>(go);
+		box.size = new Vector3(x, y, z);
+		return box;
+	}
+
+	static GameObject Explosion() {
+		var go = Obj("explosion");
+		Add<explosion_fix>(go);
+		return Engine.Prefab(go);
+	}
+
+	static GameObject Bullet(string name) {
+		var go = Obj(name);
+		Add<bullet_sript>(go);
+		Add<AudioSource>(go);
+		Body(go, true);
+		Box<Collider>(go, 1, 1, 2);
+		return Engine.Prefab(go);
+	}
+
+	// An enemy helicopter with its body and rotor; the player seeks it by this name.
+	static GameObject Enemy(Vector3 at, GameObject explosion, GameObject parent = null) {
+		var e = Obj("dushman_ka_jahaz", at, parent);
+		Add<dushman_helicopter>(e).exp = explosion;
+		Add<Animation>(e).clip = new AnimationClip { name = "dushman_hover" };
+		Box<CapsuleCollider>(e, 40, 10, 20);
+		Body(e, false);
+		Add<roro>(Obj("dushman_rotor", 0, 2, 0, Obj("dushman_body", 0, 0, 0, e)));
+		return e;
+	}
+
+	// The player with its body, two guns and camera; controller or controller1 joins it.
+	static T Player<T>(GameObject parent = null) where T : MonoBehaviour, new() {
+		var player = Obj("player", 0, 50, 0, parent);
+		player.tag = "myc";
+		var c = Add<T>(player);
+		Add<AudioSource>(player);
+		Body(player, false);
+		Box<Collider>(player, 4, 3, 8);
+		var body = Obj("body", 0, 0, 0, player);
+		Obj("rite_gun", 2, 0, 2, body);
+		Obj("left_gun", -2, 0, 2, body);
+		return c;
+	}
+
+	static void Game() {
+		Ads();
+		Ground();
+		var c = Player<controller>();
+		Add<Animation>(c.gameObject);
+		c.rite_gun = Find("rite_gun");
+		c.left_gun = Find("left_gun");
+		c.cams = Obj("cams", 0, 1, 0, c.gameObject);
+		Add<Camera>(c.cams);
+		var clamp = Add<clamp_angle>(c.cams);
+		(clamp.min_x, clamp.max_x, clamp.min_y, clamp.max_y) = (-20, 20, -45, 45);
+		Add<audio_controller>(c.cams);
+		c.pointer = Obj("pointer");
+		foreach (var part in new[] { "pointer_bar", "pointer_frame", "lock_mark" }) Obj(part, 0, 0, 0, c.pointer);
+		c.helap = Obj("helap");
+		c.time_txt = Add<UnityEngine.UI.Text>(Obj("time_txt"));
+		c.wave_txt = Add<UnityEngine.UI.Text>(Obj("wave_txt"));
+		c.mfire = Bullet("bullet_normal");
+		c.rfire = Bullet("bullet_rocket_Low");
+		c.ex1 = c.ex2 = c.ex3 = Explosion();
+		// Four routes, each with the enemy straight ahead at its own distance.
+		for (int i = 0; i < 4; i++) {
+			var route = Obj("route" + (i + 1));
+			Enemy(new Vector3(0, 50, 150 + 50 * i), c.ex1, route);
+			c.aic[i] = Engine.Prefab(route);
+		}
+	}
+
+	static GameObject Find(string name) => GameObject.Find(name);
 }

@@ -483,6 +483,7 @@ namespace UnityEngine {
 				}
 			touching = now;
 			foreach (var (a, b) in begun) {
+				if (!a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
 				if (a.isTrigger || b.isTrigger) {
 					Engine.Send(a.gameObject, "OnTriggerEnter", b, false);
 					Engine.Send(b.gameObject, "OnTriggerEnter", a, false);

@@ -16,7 +16,8 @@ public class MenuTests : Play {
 		Do("wait 4.8");
 		Assert.Equal("menu", Application.loadedLevelName);
 		Do("wait 0.2");
-		Assert.Equal(1, Logged("Level '4' couldn't be loaded"));
+		Assert.Equal("4", Application.loadedLevelName);
+		Assert.NotNull(Find("player"));
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,9 @@ public abstract class Play {
 	}
 
 	protected static int Logged(string text) => Engine.log.Count(l => l.Contains(text));
+
+	// The game times at which lines holding the text were logged.
+	protected static float[] Times(string text) => Engine.log.Where(l => l.Contains(text)).Select(l => float.Parse(l.Substring(1, l.IndexOf(']') - 1), CultureInfo.InvariantCulture)).ToArray();
 
 	protected static bool Drawn(string draw) => Engine.draws.Contains(draw);
 
