@@ -12,6 +12,7 @@ public static class Levels {
 		Engine.levels.Clear();
 		Engine.levels.Add(("menu", Menu));
 		Engine.levels.Add(("4", Game));
+		Engine.levels.Add(("flight", Flight));
 	}
 
 	static GameObject Obj(string name, Vector3 at, GameObject parent = null) {
@@ -148,4 +149,49 @@ public static class Levels {
 	}
 
 	static GameObject Find(string name) => GameObject.Find(name);
+
+	static GameObject Path(string name, params Vector3[] points) {
+		var path = Obj(name);
+		for (int i = 0; i < points.Length; i++) Obj(name + "_" + i, points[i], path);
+		return path;
+	}
+
+	static void Flight() {
+		Ground();
+		var c = Player<controller1>();
+		Obj("model", 0, 0, 0, c.gameObject);
+		Obj("wreck", 0, 0, 0, c.gameObject).SetActive(false);
+		c.rite_gun = Find("rite_gun");
+		c.left_gun = Find("left_gun");
+		c.mfire = Bullet("bullet_normal");
+		c.rfire = Bullet("bullet_rocket_Low");
+		c.ex1 = c.ex2 = c.ex3 = Explosion();
+		var top = Obj("topcam", 0, 300, 0);
+		Add<Camera>(top);
+		Add<topcam_fix>(top).myc = c.gameObject;
+		// The enemy flies to and fro across the player's line, 150 ahead.
+		var enemy = Add<waypoint>(Enemy(new Vector3(-60, 50, 150), c.ex1));
+		enemy.waypoint_parent = Path("enemy_path", new Vector3(-60, 50, 150), new Vector3(60, 50, 150));
+		enemy.loop = true;
+		var ship = Add<asli_wp>(Obj("ship", 1000, 0, 0));
+		ship.waypoint_parent = Path("ship_path1", new Vector3(1000, 0, 800), new Vector3(1400, 0, 1600));
+		Path("ship_path2", new Vector3(600, 0, 800), new Vector3(200, 0, 1600));
+		ship.speed = 130;
+		var cyrovel = Add<cyrovel_scene>(Obj("cyrovel", -160, 600, 0));
+		(cyrovel.fac1, cyrovel.fac2) = (0.5f, 0.3f);
+		Obj("cyrovel_child", 0, 0, 0, cyrovel.gameObject).SetActive(false);
+		Add<starting_chawal>(Obj("starting_chawal", 0, 0, -2900));
+		var jet = Obj("jet", 300, 100, -1000);
+		Add<copter_striaght>(jet);
+		Add<uper_jao>(jet);
+		Body(jet, false);
+		Box<Collider>(jet, 10, 4, 10);
+		Box<Collider>(Obj("uper", 300, 100, 0), 50, 200, 50).isTrigger = true;
+		var gunner = Add<full_taiz>(Obj("gunner", -300, 10, 0));
+		Add<AudioSource>(gunner.gameObject);
+		gunner.blt = c.mfire;
+		gunner.blt1 = Obj("blt1", 1, 0, 1, gunner.gameObject);
+		gunner.blt2 = Obj("blt2", -1, 0, 1, gunner.gameObject);
+		Add<ah>(Obj("radar", -100, 0, 300)).y = 2;
+	}
 }

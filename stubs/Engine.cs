@@ -159,6 +159,7 @@ namespace UnityEngine {
 			foreach (var go in objects.ToArray()) Kill(go);
 			routines.Clear(); doomed.Clear(); log.Clear(); Physics.touching.Clear(); PlayerPrefs.values.Clear();
 			Input.up.Clear(); Input.down.Clear(); Input.axes.Clear();
+			Input.acceleration = Input.mousePosition = Vector3.zero;
 			Time.time = 0; Time.timeScale = 1; AudioListener.volume = 1;
 			quit = Application.isEditor = SystemInfo.supportsGyroscope = false;
 			Load(level);
