@@ -13,6 +13,7 @@ public static class Levels {
 		Engine.levels.Add(("menu", Menu));
 		Engine.levels.Add(("4", Game));
 		Engine.levels.Add(("flight", Flight));
+		Engine.levels.Add(("fx", Effects));
 	}
 
 	static GameObject Obj(string name, Vector3 at, GameObject parent = null) {
@@ -193,5 +194,20 @@ public static class Levels {
 		gunner.blt1 = Obj("blt1", 1, 0, 1, gunner.gameObject);
 		gunner.blt2 = Obj("blt2", -1, 0, 1, gunner.gameObject);
 		Add<ah>(Obj("radar", -100, 0, 300)).y = 2;
+	}
+
+	// A camera looking 20 degrees down on the ground; the top of the screen shows the sky.
+	static void Effects() {
+		Ground();
+		var cam = Obj("camera", 0, 30, -60);
+		cam.transform.localEulerAngles = new Vector3(20, 0, 0);
+		Add<Camera>(cam);
+		var explosion = Explosion().transform;
+		var rubble = Obj("rubble");
+		var dust = Add<DestroyRubble>(rubble);
+		(dust.time, dust.particleEmitters) = (1, new[] { Add<ParticleEmitter>(rubble) });
+		Add<ExplosionAtPoint>(cam).explosionPrefab = explosion;
+		Add<GUIEffectPicker>(cam).FX = new[] { explosion, Engine.Prefab(rubble).transform };
+		Add<audio_controller>(cam);
 	}
 }
