@@ -23,7 +23,6 @@ namespace UnityEngine {
 		public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, Quaternion.identity);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Clone(original, position, rotation);
 		public static void Destroy(Object o) => Engine.doomed.Add(o);
-		public override string ToString() => name;
 	}
 
 	public class GameObject : Object {
@@ -120,8 +119,7 @@ namespace UnityEngine {
 		public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 		public Transform GetChild(int index) => children[index];
-		public int childCount => children.Count;
-		public int GetChildCount() => childCount;
+		public int GetChildCount() => children.Count;
 	}
 
 	public class WaitForSeconds {
@@ -400,8 +398,7 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		bool muted;
-		public bool mute { get => muted; set { muted = value; Engine.Log($"sound {(value ? "muted" : "unmuted")} on {gameObject.name}"); } }
+		public bool mute { set => Engine.Log($"sound {(value ? "muted" : "unmuted")} on {gameObject.name}"); }
 		public void Play() => Engine.Log($"sound {clip?.name} plays on {gameObject.name}");
 		public void PlayOneShot(AudioClip shot) => Engine.Log($"sound {shot?.name} plays once on {gameObject.name}");
 		public void Stop() => Engine.Log($"sound stops on {gameObject.name}");

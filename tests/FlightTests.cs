@@ -105,9 +105,9 @@ public class FlightTests : Play {
 		Do("send dushman_ka_jahaz resume", "wait 0.2");
 		Assert.NotEqual(at, enemy.position);
 		var target = T("ship_path2_0").position;
-		float far = Vector3.Distance(enemy.position, target);
+		float far = (enemy.position - target).magnitude;
 		Do("send dushman_ka_jahaz swp ship_path2", "wait 3");
-		Assert.True(Vector3.Distance(enemy.position, target) < far - 40);
+		Assert.True((enemy.position - target).magnitude < far - 40);
 	}
 
 	[Fact]
@@ -119,12 +119,12 @@ public class FlightTests : Play {
 		Do("wait 6");
 		Assert.InRange(ship.eulerAngles.y, 5, 30);
 		Do("wait 9");
-		Assert.True(Vector3.Distance(ship.position, T("ship_path1_1").position) < 120);
+		Assert.True((ship.position - T("ship_path1_1").position).magnitude < 120);
 		Start("flight");
 		ship = T("ship");
 		ship.GetComponent<asli_wp>().loop = true;
 		Do("wait 16");
-		Assert.True(Vector3.Distance(ship.position, T("ship_path1_1").position) > 200);
+		Assert.True((ship.position - T("ship_path1_1").position).magnitude > 200);
 		Do("send ship swp ship_path2", "wait 2");
 		float x = ship.position.x;
 		Do("wait 1");

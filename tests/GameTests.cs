@@ -80,7 +80,7 @@ public class GameTests : Play {
 		var fromGun = new int[4];
 		for (int shot = 0; shot < 4; Do("wait 0.02")) {
 			foreach (var b in All("bullet_normal(Clone)").Skip(shot))
-				fromGun[shot++] = Vector3.Distance(b.transform.position, guns[0].position) < 0.01f ? 0 : 1;
+				fromGun[shot++] = (b.transform.position - guns[0].position).magnitude < 0.01f ? 0 : 1;
 		}
 		float locked = Times("sound locked").Single();
 		Assert.True(Pointer(2).gameObject.activeSelf);
