@@ -107,7 +107,7 @@ public static class Levels {
 		return e;
 	}
 
-	// The player with its body, two guns and camera; controller or controller1 joins it.
+	// The player with its body and two guns; controller or controller1 joins it.
 	static T Player<T>(GameObject parent = null) where T : MonoBehaviour, new() {
 		var player = Obj("player", 0, 50, 0, parent);
 		player.tag = "myc";
