@@ -27,7 +27,7 @@ namespace UnityEngine {
 
 	public class GameObject : Object {
 		public string tag = "Untagged";
-		public bool activeSelf { get; private set; } = true;
+		public bool activeSelf { get; internal set; } = true;
 		public readonly Transform transform;
 		internal readonly List<Component> components = new List<Component>();
 		internal bool destroyed, inScene = true;
@@ -154,8 +154,7 @@ namespace UnityEngine {
 
 		// A new run: nothing of the last one is kept, then the level is loaded.
 		public static void Start(string level) {
-			foreach (var go in objects.ToArray()) Kill(go);
-			routines.Clear(); doomed.Clear(); log.Clear(); Physics.touching.Clear(); PlayerPrefs.values.Clear();
+			doomed.Clear(); log.Clear(); PlayerPrefs.values.Clear();
 			Input.up.Clear(); Input.down.Clear(); Input.axes.Clear();
 			Input.acceleration = Input.mousePosition = Vector3.zero;
 			Time.time = 0; Time.timeScale = 1; AudioListener.volume = 1;
@@ -268,8 +267,7 @@ namespace UnityEngine {
 		}
 
 		static Transform Copy(Transform t, Transform parent, Dictionary<Object, Object> map) {
-			var go = new GameObject(t.gameObject.name) { tag = t.gameObject.tag };
-			go.SetActive(t.gameObject.activeSelf);
+			var go = new GameObject(t.gameObject.name) { tag = t.gameObject.tag, activeSelf = t.gameObject.activeSelf };
 			map[t.gameObject] = go;
 			map[t] = go.transform;
 			go.transform.parent = parent;
@@ -465,17 +463,15 @@ namespace UnityEngine {
 				if (w.magnitude > 0) body.transform.rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * body.transform.rotation;
 			}
 			// Pairs that have just begun to overlap, at least one of them on a Rigidbody.
-			var colliders = Active<Collider>();
+			var colliders = Active<Collider>().Select(c => (c, box: c.Bounds(), body: c.GetComponent<Rigidbody>() != null)).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			var begun = new List<(Collider, Collider)>();
-			for (int i = 0; i < colliders.Count; i++)
-				for (int j = i + 1; j < colliders.Count; j++) {
-					Collider a = colliders[i], b = colliders[j];
-					if (a.id > b.id) (a, b) = (b, a);
-					if (a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null) continue;
-					var (a0, a1) = a.Bounds();
-					var (b0, b1) = b.Bounds();
+			for (int i = 0; i < colliders.Length; i++)
+				for (int j = i + 1; j < colliders.Length; j++) {
+					var ((a, (a0, a1), aBody), (b, (b0, b1), bBody)) = (colliders[i], colliders[j]);
+					if (!aBody && !bBody) continue;
 					if (a0.x > b1.x || b0.x > a1.x || a0.y > b1.y || b0.y > a1.y || a0.z > b1.z || b0.z > a1.z) continue;
+					if (a.id > b.id) (a, b) = (b, a);
 					now.Add((a, b));
 					if (!touching.Contains((a, b))) begun.Add((a, b));
 				}

@@ -31,10 +31,7 @@ public class FlightTests : Play {
 		Start("flight");
 		Do("wait 7");
 		Assert.Empty(Near("bullet_rocket_Low(Clone)", 0));
-		for (int frames = 0; Logged("Bara Fire lag gya") == 0; frames++) {
-			Assert.True(frames < 500);
-			Do("wait 0.02");
-		}
+		WaitFor("Bara Fire lag gya", 1, 500);
 		Assert.Equal(2, Near("bullet_rocket_Low(Clone)", 0).Length);
 		Assert.Equal(1, Logged("SendMessage mc has no receiver!"));
 		Assert.Null(Find("dushman_ka_jahaz"));
@@ -60,10 +57,7 @@ public class FlightTests : Play {
 		Assert.Equal(1, Logged("sound beep plays on player"));
 		var enemy = Find("dushman_ka_jahaz").GetComponent<Rigidbody>();
 		Assert.True(enemy.useGravity && enemy.angularVelocity.magnitude > 0);
-		for (int frames = 0; Logged("sound stops on player") == 0; frames++) {
-			Assert.True(frames < 500);
-			Do("wait 0.02");
-		}
+		WaitFor("sound stops on player", 1, 500);
 		Assert.InRange(Find("explosion(Clone)").transform.position.y, -2, 2);
 		Do("wait 0.5");
 		Assert.True(player.GetComponent<controller1>().mat.color.a > 0.5f);

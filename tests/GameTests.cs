@@ -9,13 +9,6 @@ public class GameTests : Play {
 	static string Text(string name) => Find(name).GetComponent<Text>().text;
 	static GameObject[] All(string name) => Engine.objects.Where(o => o.name == name).ToArray();
 
-	static void WaitFor(string text, int count = 1) {
-		for (int frames = 0; Logged(text) < count; frames++) {
-			Assert.True(frames < 5000, "never logged: " + text);
-			Do("wait 0.02");
-		}
-	}
-
 	[Fact]
 	public void HelpHoldsTheGameForFiveSecondsOrUntilItsButton() {
 		Start("4");
