@@ -21,10 +21,13 @@ public class DestroyRubble : MonoBehaviour
         {
             particleEmitters[i].emit=false;
 
-            // Gives live particles maxTime to fade before the object goes.
-            yield return new WaitForSeconds(maxTime);
+            // Once every emitter is stopped, gives live particles maxTime to fade before the object goes.
+            if (i == particleEmitters.Length - 1)
+            {
+                yield return new WaitForSeconds(maxTime);
 
-            Destroy(gameObject);
+                Destroy(gameObject);
+            }
         }
     }
 

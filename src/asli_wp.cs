@@ -56,6 +56,9 @@ public class asli_wp : MonoBehaviour
 
     public void Update()
     {
+        // Paused, or stopped at the last waypoint of a path that doesn't loop.
+        if (cyrovel) return;
+
         // Distance on the XZ plane only, so height differences never block reaching a waypoint.
         distance = Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(waypoint_transform[point].position.x, waypoint_transform[point].position.z));
 
@@ -71,8 +74,7 @@ public class asli_wp : MonoBehaviour
         {
             if (point == waypoint_parent.transform.GetChildCount() - 1)
             {
-                // Without loop, point stops at the last waypoint and the ship keeps steering
-                // toward it.
+                // Without loop, the ship stops at the last waypoint.
                 if(loop == false)
                  cyrovel = true;
                 else

@@ -49,6 +49,7 @@ public class controller : MonoBehaviour {
 	private bool pbdis;
 	private bool mcdis;
 	private bool mcdis2;
+	private bool over_started;
 	public AudioClip thaa;
 	public AudioClip beep;
 	public AudioClip firee;
@@ -224,10 +225,10 @@ public class controller : MonoBehaviour {
 			}
 		}
 		if(!isgo && !isgp){
-			ttime = Time.time;
+			ttime = Time.timeSinceLevelLoad;
 			tmiles += 0.001f;
 			if(taem > 1 && !isgp && !isgo){taem -= Time.deltaTime;}else{
-				if(taem < 1){StartCoroutine("game_over");}
+				if(taem < 1 && !over_started){over_started = true;StartCoroutine("game_over");}
 			}
 		}
 		if(!can_drive && !tabah){
@@ -324,8 +325,8 @@ public class controller : MonoBehaviour {
 				GUI.Label(new Rect(1002,340,200,40), "0" +(Mathf.FloorToInt(ttime / 60)).ToString ( "F0")+ ":" + (Mathf.FloorToInt(ttime % 60)).ToString ( "F0"),gos);}	
 			GUI.Label(new Rect(362,395,200,40), tmiles.ToString ( "F1"),gos);
 			GUI.Label(new Rect(1002,395,200,40), tmiles.ToString ( "F1"),gos);
-			GUI.Label(new Rect(362,450,200,40), "0" +msn.ToString (),gos);
-			GUI.Label(new Rect(1002,450,200,40), "0" +msn.ToString (),gos);
+			GUI.Label(new Rect(362,450,200,40), msn.ToString ("00"),gos);
+			GUI.Label(new Rect(1002,450,200,40), msn.ToString ("00"),gos);
 			GUI.Label(new Rect(362,505,200,40), manga.ToString ( "F0") +" Secs",gos);
 			GUI.Label(new Rect(1002,505,200,40), manga.ToString ( "F0") +" Secs",gos);
 			if(GUI.Button(new Rect(288 , 590 ,64,52), "", menu_btn)){if(ads !=null){ads.SendMessage("hideNativeAd");ads.SendMessage("showAdmobBanner");}loding =true;Application.LoadLevel(0);}	

@@ -128,7 +128,7 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		public static float time, deltaTime, unscaledDeltaTime, timeScale = 1;
+		public static float time, timeSinceLevelLoad, deltaTime, unscaledDeltaTime, timeScale = 1;
 	}
 
 	// Frames, messages, coroutines, destroys, level loads and the physics step.
@@ -175,6 +175,7 @@ namespace UnityEngine {
 			Time.unscaledDeltaTime = Step;
 			Time.deltaTime = Step * Time.timeScale;
 			Time.time += Time.deltaTime;
+			Time.timeSinceLevelLoad += Time.deltaTime;
 			for (fixedTime += Time.deltaTime; fixedTime >= Step - 1e-5f; fixedTime -= Step) {
 				Each("FixedUpdate");
 				Physics.Step(Step);
@@ -302,6 +303,7 @@ namespace UnityEngine {
 			foreach (var go in objects.ToArray()) Kill(go);
 			routines.Clear();
 			Physics.touching.Clear();
+			Time.timeSinceLevelLoad = 0;
 			Application.loadedLevelName = levels[index].name;
 			Log($"level {levels[index].name} loaded");
 			levels[index].build();

@@ -105,15 +105,22 @@ public class FlightTests : Play {
 	}
 
 	[Fact]
-	public void ShipSteersAlongItsPathAndLoopsOrCirclesTheLast() {
+	public void ShipSteersAlongItsPathPausesAndLoopsOrStopsAtTheLast() {
 		Start("flight");
 		var ship = T("ship");
 		Do("wait 1");
 		Assert.Equal(130, ship.position.z, 0);
 		Do("wait 6");
 		Assert.InRange(ship.eulerAngles.y, 5, 30);
-		Do("wait 9");
-		Assert.True((ship.position - T("ship_path1_1").position).magnitude < 120);
+		Do("send ship pause");
+		var at = ship.position;
+		Do("wait 1");
+		Assert.Equal(at, ship.position);
+		Do("send ship resume", "wait 10");
+		at = ship.position;
+		Assert.True((at - T("ship_path1_1").position).magnitude < 25);
+		Do("wait 2");
+		Assert.Equal(at, ship.position);
 		Start("flight");
 		ship = T("ship");
 		ship.GetComponent<asli_wp>().loop = true;

@@ -180,7 +180,7 @@ public class GameTests : Play {
 	}
 
 	[Fact]
-	public void TimeOutEndsTheGameAndItsMenuButtonLeaves() {
+	public void TimeOutEndsTheGameTheNextRoundTimesAfreshAndItsMenuButtonLeaves() {
 		Start("4");
 		Do("turn cams 0 40 0", "wait 65.1");
 		Assert.Equal(1, Time.timeScale);
@@ -196,6 +196,9 @@ public class GameTests : Play {
 		Assert.True(Drawn("texture go_popup (0,0,640,800)") && Drawn("texture go_popup (640,0,640,800)"));
 		Do("wait 3");
 		Assert.True(Drawn("label \"3 Secs\" (362,505,200,40)"));
+		Do("wait 3.1", "turn cams 0 40 0", "wait 66.1");
+		Assert.Equal(2, Logged("level 4 loaded"));
+		Assert.True(Drawn("label \"01:01\" (362,340,200,40)"));
 		Do("click 930 600");
 		Assert.True(Drawn("label \"LOADING...\" (570,650,200,40)"));
 		Assert.Equal(1, Logged("ads: native ad hidden"));
