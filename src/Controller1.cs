@@ -8,7 +8,7 @@ using System.Collections.Generic;
      private float native_width = 1280;
      private float native_height = 800;
      private float speed = 5f;
-     private float tame;
+     private float lock_time;
      private float pre;
      public GameObject rfire;
      public GameObject mfire;
@@ -116,9 +116,9 @@ using System.Collections.Generic;
              Debug.DrawRay (this.transform.GetChild (0).gameObject.transform.position, this.transform.TransformDirection (Vector3.forward) * 200, Color.green);
              Physics.Raycast (this.transform.GetChild (0).gameObject.transform.position, this.transform.TransformDirection (Vector3.forward), out hit, 200);
              if (((hit.transform != null) && hit.collider.transform.gameObject.name.Contains ("dushman_ka_jahaz"))) {
-                 tame += Time.deltaTime;
-                 if (tame > 2) {
-                     tame = 0;
+                 lock_time += Time.deltaTime;
+                 if (lock_time > 2) {
+                     lock_time = 0;
                      bara_fire ();
                  }
              }

@@ -4,20 +4,20 @@ using UnityEngine.UI;
 [System.Serializable]
 public class controller : MonoBehaviour {
 	private Animation anim;
-	private Animation bilawaja;
+	private Animation enemy_anim;
 	public AnimationClip p1;
 	public AnimationClip p2;
 	public AnimationClip p3;
 	public AnimationClip p4;
 	private float native_width = 1280;
 	private float native_height = 800;
-	private float tame = 0;
-	private float taem;
+	private float lock_time = 0;
+	private float time_left;
 	private float ax;
 	private float ay;
 	private float pp = 0;
 	private float spp = 0;
-	private float manga = 6;
+	private float restart_countdown = 6;
 	private float ttime = 0;
 	private float tmiles = 0;
 	private int route;
@@ -70,13 +70,13 @@ public class controller : MonoBehaviour {
 	public Text wave_txt;
 	private bool loding = false;
 	private GameObject ads;
-	private int chuppa;
+	private int last_route;
 	public Texture gpTxt;
 	public Texture title;
 	private bool gyro;
 	public GameObject helap;
-	private bool you;
-	private float dheet = 5;
+	private bool help_closed;
+	private float help_countdown = 5;
 	public float PingPong(float aValue, float aMin, float aMax) {
 		return Mathf.PingPong(aValue, aMax - aMin) + aMin;
 	}
@@ -89,9 +89,9 @@ public class controller : MonoBehaviour {
 		anim = (Animation)GetComponent("Animation");
 		route = 0;
 		prand = UnityEngine.Random.Range(0,4);
-		chuppa = prand;
+		last_route = prand;
 		paic = Instantiate(aic[prand]);
-		bilawaja = (Animation)paic.transform.GetChild(0).gameObject.GetComponent("Animation");
+		enemy_anim = (Animation)paic.transform.GetChild(0).gameObject.GetComponent("Animation");
 		transform.parent = paic.transform;
 		if(prand ==0){anim.clip = p1;}else if(prand ==1){anim.clip = p2;}else if(prand ==2){anim.clip = p3;}else if(prand ==3){anim.clip = p4;}
 		anim.Play();
@@ -99,12 +99,12 @@ public class controller : MonoBehaviour {
 	public void Start () {
 		Screen.sleepTimeout = -1;
 		fade_out();
-		taem = 61;
+		time_left = 61;
 		InvokeRepeating("awaz_hi_awaz",2,UnityEngine.Random.Range(5,8));
 	}
 	public void helapOFF(){
 		Time.timeScale = 1;
-		you = true;
+		help_closed = true;
 		helap.SetActive(false);
 	}
 	public void awaz_hi_awaz(){
@@ -137,46 +137,46 @@ public class controller : MonoBehaviour {
 			transform.parent = null;
  			Destroy(paic);
 		}
-		while(chuppa == prand){
+		while(last_route == prand){
 		prand = UnityEngine.Random.Range(0,4);
 		}
-		chuppa = prand;
+		last_route = prand;
 		paic = Instantiate(aic[prand]);
-		bilawaja = (Animation)paic.transform.GetChild(0).gameObject.GetComponent("Animation");
+		enemy_anim = (Animation)paic.transform.GetChild(0).gameObject.GetComponent("Animation");
 		transform.parent = paic.transform;
 		if(prand ==0){anim.clip = p1;}else if(prand ==1){anim.clip = p2;}else if(prand ==2){anim.clip = p3;}else if(prand ==3){anim.clip = p4;}
 		anim.Play();
 		print("Misson Complete");
 		route +=1;
-		taem =  60 - (route-1)*5;
-		taem = Mathf.Clamp(taem,20,60);
+		time_left =  60 - (route-1)*5;
+		time_left = Mathf.Clamp(time_left,20,60);
 		mcdis = false;
 		mcdis2 =true;
 		yield return new WaitForSeconds(1);
 		mcdis2 =false;
 	}
 	public void Update () {
-		if(dheet >0){dheet -= Time.unscaledDeltaTime;}else{
-			if(!you){helapOFF();print("asffffffffffffffffffffffffffffffff");}
+		if(help_countdown >0){help_countdown -= Time.unscaledDeltaTime;}else{
+			if(!help_closed){helapOFF();print("asffffffffffffffffffffffffffffffff");}
 		}
 		if(Input.GetKeyUp(KeyCode.Escape)){
 			if(isgp){
 				if(ads != null)ads.SendMessage("hideNativeAd");
 				anim.enabled = true;
-				bilawaja.enabled =true;
+				enemy_anim.enabled =true;
 				isgp =false;}
 			else{
 				if(ads != null){ads.SendMessage("InterstitialAD");ads.SendMessage("showNativeAd");}
 				anim.enabled = false;
-				bilawaja.enabled =false;
+				enemy_anim.enabled =false;
 				isgp =true;
 				}
 		}
 		if(isgp){return;}
 		if(ads == null) ads = GameObject.FindGameObjectWithTag("ishtehaar");
 		if(isgo){
-			if(manga <=0){Application.LoadLevel(Application.loadedLevelName);}
-			else{manga -= Time.unscaledDeltaTime;}
+			if(restart_countdown <=0){Application.LoadLevel(Application.loadedLevelName);}
+			else{restart_countdown -= Time.unscaledDeltaTime;}
 		}
 		if(ldis){
 			pointer.transform.GetChild(0).gameObject.SetActive(false);
@@ -190,7 +190,7 @@ public class controller : MonoBehaviour {
 			pointer.transform.GetChild(0).gameObject.SetActive(false);
 			pointer.transform.GetChild(1).gameObject.SetActive(false);
 		}
-		float v = 1f/(5+route)*tame;
+		float v = 1f/(5+route)*lock_time;
 		Vector3 scale = pointer.transform.GetChild(0).gameObject.transform.localScale;
 		scale.x = v;
 		pointer.transform.GetChild(0).gameObject.transform.localScale = scale;
@@ -227,8 +227,8 @@ public class controller : MonoBehaviour {
 		if(!isgo && !isgp){
 			ttime = Time.timeSinceLevelLoad;
 			tmiles += 0.001f;
-			if(taem > 1 && !isgp && !isgo){taem -= Time.deltaTime;}else{
-				if(taem < 1 && !over_started){over_started = true;StartCoroutine("game_over");}
+			if(time_left > 1 && !isgp && !isgo){time_left -= Time.deltaTime;}else{
+				if(time_left < 1 && !over_started){over_started = true;StartCoroutine("game_over");}
 			}
 		}
 		if(!can_drive && !tabah){
@@ -237,21 +237,21 @@ public class controller : MonoBehaviour {
 			Physics.Raycast(cams.transform.position, cams.transform.TransformDirection(Vector3.forward), out hit,1000);
 			if(hit.transform !=null && !isp){
 				if(hit.transform != null && hit.collider.transform.gameObject.name.Contains("dushman_ka_jahaz") && !can_fire){
-					tame += Time.deltaTime*2;
+					lock_time += Time.deltaTime*2;
 					pbdis = true;
 					if(gyro){
-						if(tame > 5+route){
+						if(lock_time > 5+route){
 					    	GetComponent<AudioSource>().PlayOneShot(locked);
-						tame = 0;
+						lock_time = 0;
 						can_fire = true;
 						ldis =true;
 						pbdis = false;
 						StartCoroutine("chota_fire");
 						StartCoroutine("cyrovel");}
 					}else{
-						if(tame > 3+route){
+						if(lock_time > 3+route){
 					    	GetComponent<AudioSource>().PlayOneShot(locked);
-						tame = 0;
+						lock_time = 0;
 						can_fire = true;
 						ldis =true;
 						pbdis = false;
@@ -261,8 +261,8 @@ public class controller : MonoBehaviour {
 				}
 			}else{pbdis=false;}
 		}
-		if(Mathf.FloorToInt(taem % 60) <10){time_txt.text = "TIME : 0" + (Mathf.FloorToInt(taem / 60)).ToString ( "F0") + ":0" + (Mathf.FloorToInt(taem % 60)).ToString ( "F0");}
-		else{time_txt.text = "TIME : 0" +(Mathf.FloorToInt(taem / 60)).ToString ( "F0") + ":" + (Mathf.FloorToInt(taem % 60)).ToString ( "F0");}
+		if(Mathf.FloorToInt(time_left % 60) <10){time_txt.text = "TIME : 0" + (Mathf.FloorToInt(time_left / 60)).ToString ( "F0") + ":0" + (Mathf.FloorToInt(time_left % 60)).ToString ( "F0");}
+		else{time_txt.text = "TIME : 0" +(Mathf.FloorToInt(time_left / 60)).ToString ( "F0") + ":" + (Mathf.FloorToInt(time_left % 60)).ToString ( "F0");}
 		if(msn >9){wave_txt.text = "WAVE : "+(msn+1).ToString();}else{wave_txt.text = "WAVE : 0"+(msn+1).ToString();}
 	}
 	public IEnumerator cyrovel(){
@@ -327,8 +327,8 @@ public class controller : MonoBehaviour {
 			GUI.Label(new Rect(1002,395,200,40), tmiles.ToString ( "F1"),gos);
 			GUI.Label(new Rect(362,450,200,40), msn.ToString ("00"),gos);
 			GUI.Label(new Rect(1002,450,200,40), msn.ToString ("00"),gos);
-			GUI.Label(new Rect(362,505,200,40), manga.ToString ( "F0") +" Secs",gos);
-			GUI.Label(new Rect(1002,505,200,40), manga.ToString ( "F0") +" Secs",gos);
+			GUI.Label(new Rect(362,505,200,40), restart_countdown.ToString ( "F0") +" Secs",gos);
+			GUI.Label(new Rect(1002,505,200,40), restart_countdown.ToString ( "F0") +" Secs",gos);
 			if(GUI.Button(new Rect(288 , 590 ,64,52), "", menu_btn)){if(ads !=null){ads.SendMessage("hideNativeAd");ads.SendMessage("showAdmobBanner");}loding =true;Application.LoadLevel(0);}	
 			if(GUI.Button(new Rect(928 , 590 ,64,52), "", menu_btn)){if(ads !=null){ads.SendMessage("hideNativeAd");ads.SendMessage("showAdmobBanner");}loding =true;Application.LoadLevel(0);}	
 		}else if(isgp){
@@ -340,7 +340,7 @@ public class controller : MonoBehaviour {
 			if(GUI.Button(new Rect(1040 , 460 ,90,80), "", resume_btn)){
 				if(ads != null)ads.SendMessage("hideNativeAd");
 				anim.enabled = true;
-				bilawaja.enabled =true;
+				enemy_anim.enabled =true;
 				isgp =false;
 			}
 		}else{
