@@ -174,7 +174,7 @@ using System.Collections.Generic;
     public virtual void OnGUI () {
          float resolution_x_ratio = Screen.width / native_width;
          float resolution_y_ratio = Screen.height / native_height;
-         GUI.matrix = Matrix4x4.TRS (new Vector3 (0, 0, 0), Quaternion.identity, new Vector3 (resolution_x_ratio, resolution_y_ratio, 1));
+         GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (resolution_x_ratio, resolution_y_ratio, 1));
      }
 
     public virtual void Main () {

@@ -22,8 +22,6 @@ public class ExplosionAtPoint : MonoBehaviour
             // A click that hits no collider spawns nothing.
             if (Physics.Raycast(ray, out hit)) 
             {
-                var rot = Quaternion.FromToRotation(Vector3.up, hit.normal);
-               
                 // Spawned at the hit point with no rotation.
                 Instantiate(explosionPrefab, hit.point, Quaternion.identity);
             }

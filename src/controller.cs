@@ -315,7 +315,7 @@ public class controller : MonoBehaviour {
 	public void OnGUI () {
 		float rx = Screen.width/native_width;
 		float ry = Screen.height/native_height;
-       GUI.matrix = Matrix4x4.TRS (new Vector3 (0, 0, 0), Quaternion.identity, new Vector3 (rx,ry, 1));
+       GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (rx,ry, 1));
 		if(isgo){
 			GUI.DrawTexture(new Rect(0  , 0 , 640 , 800),go_popup);
 			GUI.DrawTexture(new Rect(640  , 0 , 640 , 800),go_popup);
@@ -332,7 +332,7 @@ public class controller : MonoBehaviour {
 			if(GUI.Button(new Rect(288 , 590 ,64,52), "", menu_btn)){if(ads !=null){ads.SendMessage("hideNativeAd");ads.SendMessage("showAdmobBanner");}loding =true;Application.LoadLevel(0);}	
 			if(GUI.Button(new Rect(928 , 590 ,64,52), "", menu_btn)){if(ads !=null){ads.SendMessage("hideNativeAd");ads.SendMessage("showAdmobBanner");}loding =true;Application.LoadLevel(0);}	
 		}else if(isgp){
-			GUI.DrawTexture(new Rect(0 , 0 , 1280 , 800),kala);
+			GUI.DrawTexture(new Rect(0 , 0 , native_width , native_height),kala);
 			GUI.DrawTexture(new Rect(648,88,625,625),gp_popup);
 			GUI.DrawTexture(new Rect(689,150,543,74),gpTxt);
 			GUI.DrawTexture(new Rect(15,250,575,250),title);

@@ -9,7 +9,7 @@
 
     public virtual void Update () {
          if (ulta) {
-             this.transform.position += this.transform.TransformDirection (new Vector3 (0, 0, (0 - 1))) * Time.deltaTime * 500f;
+             this.transform.position += this.transform.TransformDirection (Vector3.back) * Time.deltaTime * 500f;
          }
          else {
              this.transform.position += this.transform.TransformDirection (Vector3.forward) * Time.deltaTime * 500f;

@@ -65,7 +65,7 @@ using System.Collections.Generic;
     public virtual void OnGUI () {
          float resolution_x_ratio = Screen.width / native_width;
          float resolution_y_ratio = Screen.height / native_height;
-         GUI.matrix = Matrix4x4.TRS (new Vector3 (0, 0, 0), Quaternion.identity, new Vector3 (resolution_x_ratio, resolution_y_ratio, 1));
+         GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (resolution_x_ratio, resolution_y_ratio, 1));
          if (!pp) {
              if (loding) {
                  GUI.DrawTexture (new Rect (0, 0, this.native_width, this.native_height), this.loading);
@@ -100,7 +100,7 @@ using System.Collections.Generic;
                  }
                  else {
                      if (sind == -1) {
-                         GUI.DrawTexture (new Rect (0, 0, 1280, 800), kala);
+                         GUI.DrawTexture (new Rect (0, 0, this.native_width, this.native_height), kala);
                          GUI.DrawTexture (new Rect (648, 88, 625, 625), quit_bg);
                          GUI.DrawTexture (new Rect (735, 150, 450, 76), quitTxt);
                          GUI.DrawTexture (new Rect (15, 250, 575, 250), this.title);

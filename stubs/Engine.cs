@@ -511,9 +511,7 @@ namespace UnityEngine {
 					far = Math.Min(far, t2);
 				}
 				if (axis < 0 || near > far || hit.collider != null && near >= hit.distance) continue;
-				var normal = new float[3];
-				normal[axis] = direction[axis] > 0 ? -1 : 1;
-				hit = new RaycastHit { collider = c, distance = near, point = origin + direction * near, normal = new Vector3(normal[0], normal[1], normal[2]) };
+				hit = new RaycastHit { collider = c, distance = near, point = origin + direction * near };
 			}
 			return hit.collider != null;
 		}

@@ -16,6 +16,7 @@ namespace UnityEngine {
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
+		public static Vector3 back => new Vector3(0, 0, -1);
 		public float this[int i] => i == 0 ? x : i == 1 ? y : z;
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -25,7 +26,6 @@ namespace UnityEngine {
 		public static Vector3 operator *(float f, Vector3 a) => a * f;
 		public static Vector3 operator /(Vector3 a, float f) => new Vector3(a.x / f, a.y / f, a.z / f);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 	}
@@ -75,12 +75,6 @@ namespace UnityEngine {
 			if (forward.magnitude < 1e-5f) return identity;
 			forward = forward.normalized;
 			return Euler((float)(Math.Asin(-forward.y) * Mathf.Rad2Deg), (float)(Math.Atan2(forward.x, forward.z) * Mathf.Rad2Deg), 0);
-		}
-
-		public static Quaternion FromToRotation(Vector3 from, Vector3 to) {
-			var axis = Vector3.Cross(from, to);
-			float angle = (float)(Math.Acos(Math.Clamp(Vector3.Dot(from.normalized, to.normalized), -1, 1)) * Mathf.Rad2Deg);
-			return axis.magnitude < 1e-5f ? (angle < 90 ? identity : AngleAxis(180, new Vector3(1, 0, 0))) : AngleAxis(angle, axis);
 		}
 
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
@@ -140,7 +134,7 @@ namespace UnityEngine {
 	}
 
 	public struct RaycastHit {
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
 		public Transform transform => collider?.transform;
