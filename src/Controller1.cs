@@ -32,18 +32,16 @@ using System.Collections.Generic;
      }
 
     public virtual void fade_out () {
-         float alpha = 1;
          Color color = mat.color;
-         color.a = alpha;
+         color.a = 1;
          mat.color = color;
          fin_fout = false;
          fade = true;
      }
 
     public virtual void fade_in () {
-         float alpha = 0;
          Color color = mat.color;
-         color.a = alpha;
+         color.a = 0;
          mat.color = color;
          fin_fout = true;
          fade = true;
@@ -57,9 +55,8 @@ using System.Collections.Generic;
                      fade = false;
                  }
                  else {
-                     float alpha = mat.color.a + (0.075f);
                      Color color = mat.color;
-                     color.a = alpha;
+                     color.a += 0.075f;
                      mat.color = color;
                  }
              }
@@ -68,48 +65,39 @@ using System.Collections.Generic;
                      fade = false;
                  }
                  else {
-                     float alpha = mat.color.a - (0.010f);
                      Color color = mat.color;
-                     color.a = alpha;
+                     color.a -= 0.010f;
                      mat.color = color;
                  }
              }
          }
          if ((!can_drive && !tabah)) {
              if (Application.isEditor) {
-                 float height = this.transform.position.y + (Input.GetAxis ("Vertical") / 4);
                  Vector3 position = this.transform.position;
-                 position.y = height;
+                 position.y += Input.GetAxis ("Vertical") / 4;
                  this.transform.position = position;
-                 float pitch = Input.GetAxis ("Vertical") * 4;
                  Vector3 angles = this.transform.eulerAngles;
-                 angles.x = pitch;
+                 angles.x = Input.GetAxis ("Vertical") * 4;
                  this.transform.eulerAngles = angles;
-                 float roll = Input.GetAxis ("Horizontal") * 16 * -1;
                  Vector3 childAngles = this.transform.GetChild (0).gameObject.transform.localEulerAngles;
-                 childAngles.z = roll;
+                 childAngles.z = Input.GetAxis ("Horizontal") * 16 * -1;
                  this.transform.GetChild (0).gameObject.transform.localEulerAngles = childAngles;
-                 float offset = Input.GetAxis ("Horizontal") * 10;
                  Vector3 childPosition = this.transform.GetChild (0).gameObject.transform.localPosition;
-                 childPosition.x = offset;
+                 childPosition.x = Input.GetAxis ("Horizontal") * 10;
                  this.transform.GetChild (0).gameObject.transform.localPosition = childPosition;
              }
              else {
-                 float roll = Input.acceleration.normalized.x * 40 * -1;
                  Vector3 childAngles = this.transform.GetChild (0).gameObject.transform.localEulerAngles;
-                 childAngles.z = roll;
+                 childAngles.z = Input.acceleration.normalized.x * 40 * -1;
                  this.transform.GetChild (0).gameObject.transform.localEulerAngles = childAngles;
-                 float offset = Input.acceleration.normalized.x * 10;
                  Vector3 childPosition = this.transform.GetChild (0).gameObject.transform.localPosition;
-                 childPosition.x = offset;
+                 childPosition.x = Input.acceleration.normalized.x * 10;
                  this.transform.GetChild (0).gameObject.transform.localPosition = childPosition;
-                 float pitch = Input.acceleration.normalized.z * 4;
                  Vector3 angles = this.transform.eulerAngles;
-                 angles.x = pitch;
+                 angles.x = Input.acceleration.normalized.z * 4;
                  this.transform.eulerAngles = angles;
-                 float height = this.transform.position.y + (Input.acceleration.normalized.z / 2);
                  Vector3 position = this.transform.position;
-                 position.y = height;
+                 position.y += Input.acceleration.normalized.z / 2;
                  this.transform.position = position;
              }
              RaycastHit hit;

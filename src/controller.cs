@@ -190,20 +190,17 @@ public class controller : MonoBehaviour {
 			pointer.transform.GetChild(0).gameObject.SetActive(false);
 			pointer.transform.GetChild(1).gameObject.SetActive(false);
 		}
-		float v = 1f/(5+route)*lock_time;
 		Vector3 scale = pointer.transform.GetChild(0).gameObject.transform.localScale;
-		scale.x = v;
+		scale.x = 1f/(5+route)*lock_time;
 		pointer.transform.GetChild(0).gameObject.transform.localScale = scale;
-		float vai = (5 - (pointer.transform.GetChild(0).gameObject.transform.localScale.x*5));
-		Vector3 vai2 = pointer.transform.GetChild(0).gameObject.transform.localPosition;
-		vai2.x = vai;
-		pointer.transform.GetChild(0).gameObject.transform.localPosition = vai2;
+		Vector3 bar_position = pointer.transform.GetChild(0).gameObject.transform.localPosition;
+		bar_position.x = 5 - scale.x*5;
+		pointer.transform.GetChild(0).gameObject.transform.localPosition = bar_position;
 		if(!isgp){
 		pp += 0.2f;
-		float vv = PingPong(pp,-7.5f,7.5f);
-		Vector3 vv2 = transform.GetChild(0).gameObject.transform.localPosition;
-		vv2.x =vv;
-		transform.GetChild(0).gameObject.transform.localPosition = vv2;
+		Vector3 body_position = transform.GetChild(0).gameObject.transform.localPosition;
+		body_position.x = PingPong(pp,-7.5f,7.5f);
+		transform.GetChild(0).gameObject.transform.localPosition = body_position;
 		spp +=0.05f;
 		anim[anim.clip.name].speed = PingPong(spp,2.00f,2.4f);
 		}
@@ -212,15 +209,13 @@ public class controller : MonoBehaviour {
 		if(fade){
 			if(fin_fout){
 				if(mat.color.a >= 1){fade = false;}else{
-					float t = mat.color.a+0.075f;
 					Color c = mat.color;
-					c.a = t;
+					c.a += 0.075f;
 					mat.color =c;}
 			}else{
 				if(mat.color.a <= 0){fade = false;} else {
-					float t2 = mat.color.a-0.01f;
 					Color c2 = mat.color;
-					c2.a = t2;
+					c2.a -= 0.01f;
 					mat.color =c2;}
 			}
 		}

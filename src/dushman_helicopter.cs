@@ -50,21 +50,17 @@
     public virtual void Update () {
          if (Time.timeScale == 1) {
              pp += 0.000001f;
-             float offsetX = PingPong (pp, -0.075f, 0.075f);
              Vector3 childPosition = this.transform.GetChild (0).gameObject.transform.localPosition;
-             childPosition.x = offsetX;
+             childPosition.x = PingPong (pp, -0.075f, 0.075f);
              this.transform.GetChild (0).gameObject.transform.localPosition = childPosition;
-             float offsetY = PingPong ((pp / 1.5f), -0.05f, 0.05f);
              childPosition = this.transform.GetChild (0).gameObject.transform.localPosition;
-             childPosition.y = offsetY;
+             childPosition.y = PingPong ((pp / 1.5f), -0.05f, 0.05f);
              this.transform.GetChild (0).gameObject.transform.localPosition = childPosition;
-             float centerX = PingPong (pp, -0.05f, 0.05f);
              Vector3 center = col.center;
-             center.x = centerX;
+             center.x = PingPong (pp, -0.05f, 0.05f);
              col.center = center;
-             float centerY = PingPong ((pp / 1.5f), -0.03f, 0.03f);
              center = col.center;
-             center.y = centerY;
+             center.y = PingPong ((pp / 1.5f), -0.03f, 0.03f);
              col.center = center;
              spp += 0.05f;
              anim [anim.clip.name].speed = PingPong (spp, 2f, 2.5f);

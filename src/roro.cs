@@ -7,9 +7,8 @@
      }
 
     public virtual void Update () {
-         float yaw = this.transform.eulerAngles.y + (Time.deltaTime * 800);
          Vector3 angles = this.transform.eulerAngles;
-         angles.y = yaw;
+         angles.y += Time.deltaTime * 800;
          this.transform.eulerAngles = angles;
      }
 

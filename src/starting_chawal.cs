@@ -10,13 +10,11 @@
     public virtual void Update () {
          if (idr_udr) {
              if (!(this.transform.position.z >= -2859)) {
-                 float depth = this.transform.position.z + (Time.deltaTime * 10);
                  Vector3 position = this.transform.position;
-                 position.z = depth;
+                 position.z += Time.deltaTime * 10;
                  this.transform.position = position;
-                 float yaw = this.transform.eulerAngles.y - (Time.deltaTime * 1);
                  Vector3 angles = this.transform.eulerAngles;
-                 angles.y = yaw;
+                 angles.y -= Time.deltaTime * 1;
                  this.transform.eulerAngles = angles;
              }
              else {
@@ -25,13 +23,11 @@
          }
          else {
              if (!(this.transform.position.z <= -3059)) {
-                 float depth = this.transform.position.z - (Time.deltaTime * 10);
                  Vector3 position = this.transform.position;
-                 position.z = depth;
+                 position.z -= Time.deltaTime * 10;
                  this.transform.position = position;
-                 float yaw = this.transform.eulerAngles.y + (Time.deltaTime * 1);
                  Vector3 angles = this.transform.eulerAngles;
-                 angles.y = yaw;
+                 angles.y += Time.deltaTime * 1;
                  this.transform.eulerAngles = angles;
              }
              else {

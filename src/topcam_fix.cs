@@ -9,9 +9,8 @@
 
     public virtual void Update () {
          this.transform.position = myc.transform.position;
-         float yaw = myc.transform.eulerAngles.y;
          Vector3 angles = this.transform.eulerAngles;
-         angles.y = yaw;
+         angles.y = myc.transform.eulerAngles.y;
          this.transform.eulerAngles = angles;
      }
 

@@ -5,9 +5,8 @@
      private bool chalo;
      public virtual void Update () {
          if (chalo) {
-             float height = this.transform.position.y + (Time.deltaTime * 100);
              Vector3 position = this.transform.position;
-             position.y = height;
+             position.y += Time.deltaTime * 100;
              this.transform.position = position;
          }
      }
