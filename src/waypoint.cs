@@ -41,20 +41,15 @@ public class waypoint : MonoBehaviour {
   }
   public virtual void  Update (){
     if(cyrovel == false && waypoint_parent != null)
-    {//1analyze
+    {
       speed = Mathf.Lerp(speed, nspeed, Time.deltaTime * 3);
       if(point == 0) distance2 = Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(waypoint_transform[0].position.x, waypoint_transform[0].position.z));
       else distance2 = Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(waypoint_transform[point - 1].position.x, waypoint_transform[point - 1].position.z));
       if(distance2 < 7 || distance < 15) nspeed = 10;
       else nspeed = Random.Range(22,28);
       distance = Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(waypoint_transform[point].position.x, waypoint_transform[point].position.z));
-      //1analyze
-      //2rotate
       transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(waypoint_transform[point].position - transform.position),speed  / 10 * Time.deltaTime);
-      //2rotate
-      //3move
       transform.position+= transform.forward * speed  * Time.deltaTime;
-      //3move
       if(distance < 5){
         if(point == waypoint_parent.transform.GetChildCount() - 1)
           if(loop == false)
