@@ -97,7 +97,7 @@ public class controller : MonoBehaviour {
 		anim.Play();
 	}
 	public void Start () {
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		fade_out();
 		time_left = 61;
 		InvokeRepeating("awaz_hi_awaz",2,UnityEngine.Random.Range(5,8));

@@ -326,6 +326,10 @@ namespace UnityEngine {
 		public static int width = 1280, height = 800, sleepTimeout;
 	}
 
+	public static class SleepTimeout {
+		public const int NeverSleep = -1;
+	}
+
 	public static class SystemInfo {
 		public static bool supportsGyroscope;
 	}
